@@ -84,7 +84,6 @@ namespace SmartPinSysTray.Tests
         {
             string folder = NewFolder();
             File.Copy(Path.Combine(OutputFolder, "ITMLaunch.exe"), Path.Combine(folder, "ITMLaunch.exe"));
-            Seed(SmartPinKey);
             string before = Directory.GetCurrentDirectory();
             Directory.SetCurrentDirectory(folder);
             try
