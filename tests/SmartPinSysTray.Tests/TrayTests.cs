@@ -25,6 +25,19 @@ namespace SmartPinSysTray.Tests
                 .Invoke(tray, new object[] { null, EventArgs.Empty });
         }
 
+        static string FolderWithMainProgram()
+        {
+            string folder = NewFolder();
+            File.Copy(Path.Combine(OutputFolder, "ITMLaunch.exe"), Path.Combine(folder, "ITMLaunch.exe"));
+            return folder;
+        }
+
+        // Runs SmartPinSysTray.exe STARTDASHBOARD from the given folder, as a user does, and returns what it and its child printed.
+        static string StartDashboard(string folder)
+        {
+            return Run(folder, "mono", "\"" + Path.Combine(OutputFolder, "SmartPinSysTray.exe") + "\" STARTDASHBOARD");
+        }
+
         [Fact]
         public void StartShowsTheStateTheServiceWrote()
         {
@@ -82,8 +95,7 @@ namespace SmartPinSysTray.Tests
         [Fact]
         public void LaunchItemAndDoubleClickStartTheMainProgramFromTheCurrentFolder()
         {
-            string folder = NewFolder();
-            File.Copy(Path.Combine(OutputFolder, "ITMLaunch.exe"), Path.Combine(folder, "ITMLaunch.exe"));
+            string folder = FolderWithMainProgram();
             string before = Directory.GetCurrentDirectory();
             Directory.SetCurrentDirectory(folder);
             try
@@ -151,11 +163,10 @@ namespace SmartPinSysTray.Tests
         [Fact]
         public void StartDashboardLaunchesFromTheApplicationPathWithoutATray()
         {
-            string folder = NewFolder();
-            File.Copy(Path.Combine(OutputFolder, "ITMLaunch.exe"), Path.Combine(folder, "ITMLaunch.exe"));
+            string folder = FolderWithMainProgram();
             Seed(SmartPinKey, "ApplicationPath", folder);
 
-            string output = Run(folder, "mono", "\"" + Path.Combine(OutputFolder, "SmartPinSysTray.exe") + "\" STARTDASHBOARD");
+            string output = StartDashboard(folder);
 
             Assert.Equal("ITMLaunch started in " + folder + " with arguments []", output.Trim());
         }
@@ -166,7 +177,7 @@ namespace SmartPinSysTray.Tests
             string folder = NewFolder();
             Seed(SmartPinKey, "ApplicationPath", folder);
 
-            Assert.Equal("", Run(folder, "mono", "\"" + Path.Combine(OutputFolder, "SmartPinSysTray.exe") + "\" STARTDASHBOARD"));
+            Assert.Equal("", StartDashboard(folder));
         }
     }
 }
