@@ -23,32 +23,34 @@ namespace SmartPinSysTray
         {
             base.Commit(savedState);
 
-            RegistryKey registryKey = Registry.LocalMachine.OpenSubKey
+            using (RegistryKey registryKey = Registry.LocalMachine.OpenSubKey
                     (
                         @"Software\Microsoft\Windows\CurrentVersion\Run",
                         true
-                    );
+                    ))
+            {
+                string keyName = Assembly.GetExecutingAssembly().GetName().Name;
+                string value = Assembly.GetExecutingAssembly().Location;
 
-            string keyName = Assembly.GetExecutingAssembly().GetName().Name;
-            string value = Assembly.GetExecutingAssembly().Location;
-
-            registryKey.SetValue(keyName, value);
+                registryKey.SetValue(keyName, value);
+            }
         }
 
         public override void Uninstall(IDictionary savedState)
         {
             base.Uninstall(savedState);
 
-            RegistryKey registryKey = Registry.LocalMachine.OpenSubKey
+            using (RegistryKey registryKey = Registry.LocalMachine.OpenSubKey
                     (
                         @"Software\Microsoft\Windows\CurrentVersion\Run",
                         true
-                    );
+                    ))
+            {
+                string keyName = Assembly.GetExecutingAssembly().GetName().Name;
 
-            string keyName = Assembly.GetExecutingAssembly().GetName().Name;
-
-            // Passing false means a missing value does not throw.
-            registryKey.DeleteValue(keyName, false);
+                // Passing false means a missing value does not throw.
+                registryKey.DeleteValue(keyName, false);
+            }
         }
     }
 }

@@ -44,7 +44,7 @@ namespace SmartPinSysTray
         private string displayValue;
         /// <summary>
         /// Starts as "0", so a failed or skipped read leaves the tray Idle rather than Pinned. In
-        /// the Pinned state updateIcon parses it as a whole number.
+        /// the Pinned state updateIcon parses it as a number.
         /// </summary>
         string percent = "0";
         private string units;
@@ -146,8 +146,10 @@ namespace SmartPinSysTray
 
                 if (eulaAccepted)
                 {
-                    // The state is chosen from the percent read on the previous call, before it is
-                    // refreshed below, so a change in PercentFull reaches the icon one call later.
+                    // Get state on whole
+                    keyname = "PercentFull";
+                    IntelPAL.SmartPinRegistry.GetStringValue(rk, keyname, ref percent);
+
                     if (percent == "0")
                     {
                         trayState = iconState.Idle;
@@ -156,10 +158,6 @@ namespace SmartPinSysTray
                     {
                         trayState = iconState.Pinned;
                     }
-
-                    // Get state on whole
-                    keyname = "PercentFull";
-                    IntelPAL.SmartPinRegistry.GetStringValue(rk, keyname, ref percent);
 
                     // Get state on numericDisplay
                     switch (numericDisplay)
@@ -241,23 +239,25 @@ namespace SmartPinSysTray
                     // were.
                     if (percent != null)
                     {
-                        // percent must be a whole number, or Int32.Parse throws FormatException.
-                        // The bands are: below 25 shows viz_0_pr, 30 shows viz_25_pr, 50 to 74
+                        // Text that is not a number, such as empty text, counts as 0.
+                        // The bands are: below 25 shows viz_0_pr, 25 to 49 shows viz_25_pr, 50 to 74
                         // shows viz_50_pr, 75 to 94 shows viz_75_pr, and 95 or more shows
                         // viz_idle.
-                        if (Int32.Parse(percent) < 25)
+                        double value;
+                        Double.TryParse(percent, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
+                        if (value < 25)
                         {
                             SmartPinIcon.Icon = SmartPinSysTray.Properties.Resources.viz_0_pr;
                         }
-                        else if (Int32.Parse(percent) < 50)
+                        else if (value < 50)
                         {
                             SmartPinIcon.Icon = SmartPinSysTray.Properties.Resources.viz_25_pr;
                         }
-                        else if (Int32.Parse(percent) < 75)
+                        else if (value < 75)
                         {
                             SmartPinIcon.Icon = SmartPinSysTray.Properties.Resources.viz_50_pr;
                         }
-                        else if (Int32.Parse(percent) < 95)
+                        else if (value < 95)
                         {
                             SmartPinIcon.Icon = SmartPinSysTray.Properties.Resources.viz_75_pr;
                         }

@@ -53,6 +53,13 @@ namespace SmartPinSysTray.Tests
             {
                 Assert.Equal("0Display Percent Full", Tooltip(tray));
             }
+
+            Seed(SmartPinKey, "AcceptedEula", 1, "PercentFull", "42.5");
+            using (var tray = new SmartPinTray())
+            {
+                Handle(tray, "RegReadTimer_Tick");
+                Assert.Equal("42.5Display Percent Full", Tooltip(tray));
+            }
         }
 
         [Fact]
@@ -63,9 +70,6 @@ namespace SmartPinSysTray.Tests
             {
                 Run(OutputFolder, "csharp", "-e 'var k = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@\"" + SmartPinKey + "\", true); k.SetValue(\"PercentFull\", \"60\"); k.Close();'");
 
-                // The state comes from the percent read one tick before.
-                Handle(tray, "RegReadTimer_Tick");
-                Assert.Equal("0Display Percent Full", Tooltip(tray));
                 Handle(tray, "RegReadTimer_Tick");
                 Assert.Equal("60Display Percent Full", Tooltip(tray));
             }
