@@ -439,11 +439,11 @@ namespace SmartPinSysTray
                 {
                     // Don't allow *MULTIPLE* SysTray instances at load.
                     // Get tray instance name.
-                    bool existing;
+                    bool createdNew;
                     // The out value is true only when this call created the mutex. A second
                     // instance gets false and returns without opening a tray.
-                    sysTrayMutex = new System.Threading.Mutex(true, "SmartpinTrayInstance", out existing);
-                    if (existing)
+                    sysTrayMutex = new System.Threading.Mutex(true, "SmartpinTrayInstance", out createdNew);
+                    if (createdNew)
                     {
                         // Launch the visual configuration experience
                         Application.EnableVisualStyles();
